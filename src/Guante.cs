@@ -1,0 +1,87 @@
+using UnityEngine;
+using DG;
+using DG.Tweening;
+
+/// <summary>
+/// Blinks the pointer twice, then waits 3 s. The cycle repeats while active.
+/// </summary>
+public class Guante : MonoBehaviour {
+
+	const float changeTime = 0.03f;
+	const float standTime = 0.5f;
+	const float waitTime1 = 0.5f;
+	const float waitTime2 = 3;
+
+	bool activado;
+
+	SpriteRenderer spriteRenderer;
+
+	Sequence mySecuence;
+
+	// Use this for initialization
+	void Start () {
+	
+		spriteRenderer = GetComponent<SpriteRenderer>();
+		
+		 mySecuence = DOTween.Sequence();
+
+
+		// One cycle lasts 4 × 0.03 + 0.5 + 0.5 + 0.5 + 3 = 4.62 s.
+		mySecuence.Append(spriteRenderer.DOColor(new Color(1,1,1,1), changeTime));
+		mySecuence.AppendInterval(standTime);
+
+		mySecuence.Append(spriteRenderer.DOColor(new Color(1,1,1,0), changeTime));
+		mySecuence.AppendInterval(waitTime1);
+		
+		mySecuence.Append(spriteRenderer.DOColor(new Color(1,1,1,1), changeTime));
+		mySecuence.AppendInterval(standTime);
+
+		mySecuence.Append(spriteRenderer.DOColor(new Color(1,1,1,0), changeTime));
+		mySecuence.AppendInterval(waitTime2);
+		
+		mySecuence.OnComplete(ContinueAnimation);
+		
+		// Auto-kill is off, so Restart can replay the sequence after it completes.
+		mySecuence.SetAutoKill(false);
+		
+		mySecuence.Pause();
+	}
+
+	public void ActivarGuante(){
+	
+		if(activado == false){
+		
+			activado = true;
+			
+			// The first blink comes after 3 s. Repeated calls while active are ignored.
+			Invoke("StartSequence", waitTime2);
+		}
+	}
+	
+	void StartSequence(){
+	
+		lock(this){
+			if(activado){
+				
+				mySecuence.Restart(true);
+			}
+		}
+	}
+
+	public void ContinueAnimation(){
+	
+		// Once deactivated, the current cycle finishes and the sequence is not restarted.
+		if(activado){
+		
+			mySecuence.Restart(true);
+		}
+	}
+	
+	public void DesactivarGuante(){
+		
+		lock(this){
+			
+			activado = false;
+		}
+	}
+}
