@@ -341,6 +341,9 @@ public class ControlGame : MonoBehaviour
     void Start()
     {
         EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClicked;
+        _camaraControl = Camera.main.GetComponent<CamaraControl>();
+        _camaraControl.Empezar();
+        MostrarCartelesCPU();
         NextState();
 	}
 
