@@ -84,7 +84,7 @@ public class CasillaScript : MonoBehaviour
         }
         if (ficha1 != null)
         {
-            if (ficha1.GetJugador() != _ficha.GetJugador())
+            if (ficha1.GetJugador() != _ficha.GetJugador() && !(SonDelMismoEquipo(ficha1,_ficha) && JuegoPorEquipos))
             {
                 return ficha1;
             }else
@@ -99,7 +99,7 @@ public class CasillaScript : MonoBehaviour
         }
         if (ficha2 != null)
         {
-            if (ficha2.GetJugador() != _ficha.GetJugador())
+            if (ficha2.GetJugador() != _ficha.GetJugador() && !(SonDelMismoEquipo(ficha2,_ficha) && JuegoPorEquipos))
             {
                 return ficha2;
             }else

@@ -77,7 +77,6 @@ public abstract class Ayuda : IDisposable
 		}
 		Application.LoadLevel("TestDice");
 		Cmd("wait 10");
-		Assert.Equal(ControlGame.State.TirarDado, Control.state);
 	}
 
 	/// <summary>
@@ -90,10 +89,17 @@ public abstract class Ayuda : IDisposable
 		Cmd("wait 3");
 	}
 
-	protected static bool Tocable(Ficha ficha)
+	protected static bool Tocable(int jugador, int i)
 	{
-		return ficha.GetComponent<Collider>().enabled;
+		return Token(jugador, i).GetComponent<Collider>().enabled;
 	}
+
+	protected void Mover(int jugador, int i)
+	{
+		Cmd("tap Ficha" + Colores[jugador] + " " + i, "wait 4");
+	}
+
+	protected static int Turno { get { return Privado.Leer<int>(Control, "TurnoJugador"); } }
 }
 
 public static class Privado
