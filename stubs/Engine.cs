@@ -325,7 +325,7 @@ namespace UnityEngine
 				copy.components.Add(cc);
 				map[c] = cc;
 			}
-			foreach (Transform child in source.transform)
+			foreach (var child in source.transform.children.ToList())
 			{
 				var childCopy = Clone(child.gameObject, map);
 				childCopy.transform.parent = copy.transform;
@@ -374,8 +374,7 @@ namespace UnityEngine
 			if (method == null) return;
 			try
 			{
-				var result = method.Invoke(mb, method.GetParameters().Length == 1 ? new[] { value } : null);
-				if (result is IEnumerator) StartCoroutine(mb, (IEnumerator)result);
+				method.Invoke(mb, method.GetParameters().Length == 1 ? new[] { value } : null);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -447,10 +446,6 @@ namespace UnityEngine
 					case "es": return SystemLanguage.Spanish;
 					case "ca": return SystemLanguage.Catalan;
 					case "en": return SystemLanguage.English;
-					case "fr": return SystemLanguage.French;
-					case "de": return SystemLanguage.German;
-					case "it": return SystemLanguage.Italian;
-					case "pt": return SystemLanguage.Portuguese;
 					default: return SystemLanguage.Unknown;
 				}
 			}
@@ -485,7 +480,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return 1f / 60f; } }
-		public static float time { get { return Engine.time; } }
 	}
 
 	public static class Input

@@ -150,7 +150,6 @@ namespace UnityEngine
 		public const float Rad2Deg = 180f / PI;
 
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
 
 		/// <summary>
 		/// Interpolates between two angles the short way round.

@@ -124,7 +124,7 @@ namespace UnityEngine
 	/// Position, rotation and scale. A child's position follows its parent's; rotation and scale are
 	/// the object's own.
 	/// </summary>
-	public sealed class Transform : Component, IEnumerable
+	public sealed class Transform : Component
 	{
 		Vector3 localPositionField;
 		Transform parentField;
@@ -173,11 +173,7 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		public Transform GetChild(int index) { return children[index]; }
-
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
 	public class Behaviour : Component
@@ -304,7 +300,7 @@ namespace UnityEngine
 
 	public enum KeyCode { Escape }
 
-	public enum SystemLanguage { Catalan, English, French, German, Italian, Portuguese, Spanish, Unknown }
+	public enum SystemLanguage { Catalan, English, Spanish, Unknown }
 }
 
 namespace UnityEngine.UI
