@@ -218,9 +218,14 @@ public class Ficha : MonoBehaviour {
 		_controlGame.AsignarUltimaFichaMovida(this);
 		movimientoHecho = false;
 
-		Sequence camino = DOTween.Sequence();
-		camino.Append(transform.DOMove(salida.transform.position, tiempoDeSalida));
-		camino.OnComplete(() => Llegar(salida, relativa, 0));
+		Ir(salida.transform.position, () => Llegar(salida, relativa, 0));
+	}
+
+	/// <summary>
+	/// One step straight to that spot, then what follows.
+	/// </summary>
+	void Ir(Vector3 posicion, TweenCallback alLlegar){
+		DOTween.Sequence().Append(transform.DOMove(posicion, tiempoDeSalida)).OnComplete(alLlegar);
 	}
 
 	/// <summary>
@@ -291,9 +296,7 @@ public class Ficha : MonoBehaviour {
 		CasillaScript destino = _controlGame.DevuelveCasillaAPartirDeNumero(relativa, _jugador);
 		movimientoHecho = false;
 
-		Sequence camino = DOTween.Sequence();
-		camino.Append(transform.DOMove(destino.transform.position, tiempoDeSalida));
-		camino.OnComplete(() => {
+		Ir(destino.transform.position, () => {
 			Entrar(destino, relativa);
 			movimientoHecho = true;
 		});
@@ -310,9 +313,7 @@ public class Ficha : MonoBehaviour {
 		lastPosition = posicion;
 
 		transform.DOKill();
-		Sequence camino = DOTween.Sequence();
-		camino.Append(transform.DOMove(posicion, tiempoDeSalida));
-		camino.OnComplete(() => movimientoHecho = true);
+		Ir(posicion, () => movimientoHecho = true);
 
 		_controlGame.SumarFichasEnCasa(jugadorOriginal);
 	}

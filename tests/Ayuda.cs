@@ -89,6 +89,14 @@ public abstract class Ayuda : IDisposable
 		Cmd("wait 3");
 	}
 
+	/// <summary>
+	/// The texts of the active labels.
+	/// </summary>
+	protected static System.Collections.Generic.IEnumerable<string> Textos()
+	{
+		return Engine.ActiveObjects().Select(g => g.GetComponent<SpriteText>()).Where(t => t != null).Select(t => t.Text);
+	}
+
 	protected static bool Tocable(int jugador, int i)
 	{
 		return Token(jugador, i).GetComponent<Collider>().enabled;
