@@ -90,8 +90,7 @@ public static class Consola
 		}
 		catch (Exception e)
 		{
-			Engine.Errors.Add(e.ToString());
-			Engine.Print("exception", e.ToString());
+			Engine.Fail(e);
 		}
 		var collider = go.GetComponent<Collider>();
 		if (collider == null || !collider.enabled) return;
@@ -111,13 +110,12 @@ public static class Consola
 	static void Mostrar()
 	{
 		var activos = Engine.ActiveObjects().ToList();
-		var numeros = new Dictionary<GameObject, int>();
-		foreach (var grupo in activos.GroupBy(Nombre))
+		var etiquetas = new Dictionary<GameObject, string>();
+		foreach (var grupo in activos.GroupBy(Nombre).Select(g => g.ToList()))
 		{
-			int i = 0;
-			foreach (var go in grupo) numeros[go] = i++;
+			for (int i = 0; i < grupo.Count; i++) etiquetas[grupo[i]] = Nombre(grupo[i]) + (grupo.Count > 1 ? " " + i : "");
 		}
-		Func<GameObject, string> etiqueta = go => Nombre(go) + (activos.Count(o => Nombre(o) == Nombre(go)) > 1 ? " " + numeros[go] : "");
+		Func<GameObject, string> etiqueta = go => etiquetas[go];
 
 		Engine.Print("show", "scene " + Engine.SceneName + " at " + Engine.time.ToString("F1", CultureInfo.InvariantCulture) + " s");
 		foreach (var go in activos)

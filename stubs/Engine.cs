@@ -102,8 +102,6 @@ namespace UnityEngine
 			FingerGestures.Reset();
 			Prime31.EtceteraAndroidManager.Reset();
 			Prime31.AdMobAndroidManager.Reset();
-			DG.Tweening.DOTween.KillAll();
-			iTween.KillAll();
 			current = null;
 			Load(index);
 		}
@@ -382,7 +380,10 @@ namespace UnityEngine
 			}
 		}
 
-		static void Fail(Exception e)
+		/// <summary>
+		/// Prints and records an exception, as the engine logs it.
+		/// </summary>
+		public static void Fail(Exception e)
 		{
 			Errors.Add(e.ToString());
 			Print("exception", e.ToString());
