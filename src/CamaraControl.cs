@@ -48,6 +48,10 @@ public class CamaraControl : MonoBehaviour {
 		
 			gameObject.MoveUpdate(targetTemp, 2.4f);
 		}
+		else if(!camaraManual){
+
+			gameObject.MoveUpdate(Vector3Target, 2.4f);
+		}
 		
 		ComprobarSiSeSale();
 	}
