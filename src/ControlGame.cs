@@ -282,8 +282,6 @@ public class ControlGame : MonoBehaviour
         
         estadoAlerts = EstadoAlerts.EsperandoPause;
 
-        string[] buttones = new string [] { yesButton, "No" };
-
         EtceteraAndroid.showAlert(title, corpse, yesButton, "No");
 
         waitingForAlert = true;
@@ -2104,8 +2102,6 @@ public class ControlGame : MonoBehaviour
                     yesButton = "Yes";
                 }
 
-                string[] buttones = new string[] { yesButton, "No" };
-
                 estadoAlerts = EstadoAlerts.EsperandoContinuar;
 
                 EtceteraAndroid.showAlert(title, corpse, yesButton, "No");
@@ -2189,7 +2185,6 @@ public class ControlGame : MonoBehaviour
     IEnumerator ComprobarCincoState()
     {
         bool procesoFinalizado = false;
-        bool movimientoHecho = false;
 
         // comprobar si saco 5
         if (jugadores[TurnoJugador].ultimoNumeroSacado == 5 && !Global.GetDosDados() && jugadores[TurnoJugador].casillaDeSalida.DevolverFichasQueAlbergoParaCasillaDeSalida(TurnoJugador, jugadores[TurnoJugador].fichasEnCasa))
@@ -2352,7 +2347,6 @@ public class ControlGame : MonoBehaviour
             jugadores[TurnoJugador].ultimoNumeroSacado = numeroDado;
         }
 
-        float delay = 0.2f;
         StartCoroutine("EsperarAQueVuelvaElDado", continuar);
     }
 
@@ -2393,7 +2387,6 @@ public class ControlGame : MonoBehaviour
             }
         }
 
-        float delay = 0.2f;
         StartCoroutine("EsperarAQueVuelvaElDado", continuar);
     }
 
