@@ -250,7 +250,7 @@ public class ControlGame : MonoBehaviour
     {
         string lang = Global.GetIdioma();
         string title = string.Empty;
-        string corpse = string.Empty;
+        string cuerpo = string.Empty;
         string yesButton = "Si";
 
         if (lang == "es")
@@ -268,21 +268,21 @@ public class ControlGame : MonoBehaviour
 
         if (lang == "es")
         {
-            corpse = "Puedes continuar despues la partida";
+            cuerpo = "Puedes continuar despues la partida";
         }
         else if (lang == "ca")
         {
-            corpse = "Pots continuar la partida en qualsevol moment";
+            cuerpo = "Pots continuar la partida en qualsevol moment";
         }
         else
         {
-            corpse = "The game will be saved";
+            cuerpo = "The game will be saved";
             yesButton = "Yes";
         }
         
         estadoAlerts = EstadoAlerts.EsperandoPause;
 
-        EtceteraAndroid.showAlert(title, corpse, yesButton, "No");
+        EtceteraAndroid.showAlert(title, cuerpo, yesButton, "No");
 
         waitingForAlert = true;
     }
@@ -1936,19 +1936,19 @@ public class ControlGame : MonoBehaviour
 			audioManager.PlaySoundEffect(e_SoundEffects.aplausos2, 0.6f);
 
             string lang = Global.GetIdioma();
-            string corpse = string.Empty;
+            string cuerpo = string.Empty;
 
             if (lang == "es")
             {
-                corpse = "Pulsa 'Ok' para volver al menu principal";
+                cuerpo = "Pulsa 'Ok' para volver al menu principal";
             }
             else if (lang == "ca")
             {
-                corpse = "Polsa 'Ok' per a tornar al menu principal";
+                cuerpo = "Polsa 'Ok' per a tornar al menu principal";
             }
             else
             {
-                corpse = "Press 'Ok' to go back to title";
+                cuerpo = "Press 'Ok' to go back to title";
             }
 
             string title = "El equipo Amarillo-Rojo gana";
@@ -1990,7 +1990,7 @@ public class ControlGame : MonoBehaviour
 
             estadoAlerts = EstadoAlerts.EsperandoFinalizado;
 
-            ShowCanvasAlert(title, corpse);
+            ShowCanvasAlert(title, cuerpo);
 
             waitingForAlert = true;
 
@@ -2031,7 +2031,7 @@ public class ControlGame : MonoBehaviour
             {
                     string lang = Global.GetIdioma();
                     string title = string.Empty;
-                    string corpse = string.Empty;
+                    string cuerpo = string.Empty;
 
                     if (lang == "es")
                     {
@@ -2048,15 +2048,15 @@ public class ControlGame : MonoBehaviour
 
                     if (lang == "es")
                     {
-                        corpse = "Pulsa 'Ok' para volver al menu principal";
+                        cuerpo = "Pulsa 'Ok' para volver al menu principal";
                     }
                     else if (lang == "ca")
                     {
-                        corpse = "Polsa 'Ok' per a tornar al menu principal";
+                        cuerpo = "Polsa 'Ok' per a tornar al menu principal";
                     }
                     else
                     {
-                        corpse = "Press 'Ok' to go back to title";
+                        cuerpo = "Press 'Ok' to go back to title";
                     }
                     
                 // Same as for a team win: the next launch starts fresh.
@@ -2064,7 +2064,7 @@ public class ControlGame : MonoBehaviour
 
                 estadoAlerts = EstadoAlerts.EsperandoFinalizado;
 
-                ShowCanvasAlert(title, corpse);
+                ShowCanvasAlert(title, cuerpo);
 
                 waitingForAlert = true;
             }
@@ -2072,7 +2072,7 @@ public class ControlGame : MonoBehaviour
             {
                 string lang = Global.GetIdioma();
                 string title = string.Empty;
-                string corpse = string.Empty;
+                string cuerpo = string.Empty;
                 string yesButton = "Si";
 
                 if (lang == "es")
@@ -2090,21 +2090,21 @@ public class ControlGame : MonoBehaviour
 
                 if (lang == "es")
                 {
-                    corpse = "Deseas continuar con la partida?";
+                    cuerpo = "Deseas continuar con la partida?";
                 }
                 else if (lang == "ca")
                 {
-                    corpse = "Vols continuar la partida?";
+                    cuerpo = "Vols continuar la partida?";
                 }
                 else
                 {
-                    corpse = "Continue?";
+                    cuerpo = "Continue?";
                     yesButton = "Yes";
                 }
 
                 estadoAlerts = EstadoAlerts.EsperandoContinuar;
 
-                EtceteraAndroid.showAlert(title, corpse, yesButton, "No");
+                EtceteraAndroid.showAlert(title, cuerpo, yesButton, "No");
 
                 waitingForAlert = true;
 
