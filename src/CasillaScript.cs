@@ -22,7 +22,7 @@ public class CasillaScript : MonoBehaviour
 	private Vector3 posicionFicha1;
 	private Vector3 posicionFicha2;
 	private bool  JuegoPorEquipos = true;
-	private bool  PunteMulticolor;
+	private bool  PuentesMulticolor;
 	private ControlGame tablero;
 	private float velocidadDeMovimiento=0.8f;
 	private Ease myEaseType = Ease.InOutExpo;
@@ -32,7 +32,7 @@ public class CasillaScript : MonoBehaviour
 	private void Start ()
 	{
 		JuegoPorEquipos=Global.GetJuegoPorEquipos();
-		PunteMulticolor=Global.GetPuentesmulticolor();
+		PuentesMulticolor=Global.GetPuentesmulticolor();
 		float distancia=0.5f;
 		// The two side-by-side spots sit 0.5 units either side of the centre, along x when
 		// horizontal, else along y.
@@ -420,7 +420,7 @@ public class CasillaScript : MonoBehaviour
 		if(fichasQueAlbergo<2)
 			{return false;}
 			
-		if (PunteMulticolor)
+		if (PuentesMulticolor)
 		{return true;}
 		else
 		{
@@ -468,7 +468,7 @@ public class CasillaScript : MonoBehaviour
 				return true;
 			}else
 			{
-				if (PunteMulticolor==false)
+				if (PuentesMulticolor==false)
 				{
 					return false;
 				}

@@ -69,7 +69,7 @@ public class ControlGame : MonoBehaviour
         public int ultimoNumeroSacado;
         public int ultimoNumeroSacado2;
         public int numeroDeSeisesSacados;
-        public Ficha ulimaFichaMovida;
+        public Ficha ultimaFichaMovida;
         public bool onlinePlayer;
     }
 
@@ -1270,7 +1270,7 @@ public class ControlGame : MonoBehaviour
                 if (!dadosDobles)
                 {
                     jugadores[TurnoJugador].numeroDeSeisesSacados = 0;
-                    jugadores[TurnoJugador].ulimaFichaMovida = null;
+                    jugadores[TurnoJugador].ultimaFichaMovida = null;
                     intercanviDauAlternatiu = 0;
                     // Skips inactive seats. At least one seat must be active or this loop never
                     // ends.
@@ -1315,7 +1315,7 @@ public class ControlGame : MonoBehaviour
             if (jugadores[TurnoJugador].ultimoNumeroSacado != 6)
             {
                 jugadores[TurnoJugador].numeroDeSeisesSacados = 0;
-                jugadores[TurnoJugador].ulimaFichaMovida = null;
+                jugadores[TurnoJugador].ultimaFichaMovida = null;
                 do
                 {
                     TurnoJugador++;
@@ -2332,14 +2332,14 @@ public class ControlGame : MonoBehaviour
         // stretch is left alone.
         if (jugadores[TurnoJugador].numeroDeSeisesSacados == 2 && numeroDado == 6)
 		{
-			if (jugadores[TurnoJugador].ulimaFichaMovida != null &&
-			    jugadores[TurnoJugador].ulimaFichaMovida.GetPosicionRelativa() < 64 &&
-			    jugadores[TurnoJugador].ulimaFichaMovida.GetPosicionRelativa() != 0)
+			if (jugadores[TurnoJugador].ultimaFichaMovida != null &&
+			    jugadores[TurnoJugador].ultimaFichaMovida.GetPosicionRelativa() < 64 &&
+			    jugadores[TurnoJugador].ultimaFichaMovida.GetPosicionRelativa() != 0)
             {
-			    jugadores[TurnoJugador].ulimaFichaMovida.MuertePorSeis(CrearPosicionDentroDeCasa(TurnoJugador));
+			    jugadores[TurnoJugador].ultimaFichaMovida.MuertePorSeis(CrearPosicionDentroDeCasa(TurnoJugador));
             }
 			continuar = false;
-            jugadores[TurnoJugador].ulimaFichaMovida = null;
+            jugadores[TurnoJugador].ultimaFichaMovida = null;
             jugadores[TurnoJugador].ultimoNumeroSacado = 0;
 		}
         else
@@ -2366,11 +2366,11 @@ public class ControlGame : MonoBehaviour
         // so SiguienteTurno passes the turn.
         if (jugadores[TurnoJugador].numeroDeSeisesSacados == 2 && numeroDado == numeroDado2)
         {
-            if (jugadores[TurnoJugador].ulimaFichaMovida != null &&
-                jugadores[TurnoJugador].ulimaFichaMovida.GetPosicionRelativa() < 64 &&
-                jugadores[TurnoJugador].ulimaFichaMovida.GetPosicionRelativa() != 0)
+            if (jugadores[TurnoJugador].ultimaFichaMovida != null &&
+                jugadores[TurnoJugador].ultimaFichaMovida.GetPosicionRelativa() < 64 &&
+                jugadores[TurnoJugador].ultimaFichaMovida.GetPosicionRelativa() != 0)
             {
-                jugadores[TurnoJugador].ulimaFichaMovida.MuertePorSeis(CrearPosicionDentroDeCasa(TurnoJugador));
+                jugadores[TurnoJugador].ultimaFichaMovida.MuertePorSeis(CrearPosicionDentroDeCasa(TurnoJugador));
             }
             continuar = false;
             jugadores[TurnoJugador].ultimoNumeroSacado = 0;
@@ -2632,7 +2632,7 @@ public class ControlGame : MonoBehaviour
 
     public void AsignarUltimaFichaMovida(Ficha _ficha)
     {
-        jugadores[TurnoJugador].ulimaFichaMovida = _ficha;
+        jugadores[TurnoJugador].ultimaFichaMovida = _ficha;
     }
 
     /// <summary>

@@ -16,35 +16,35 @@ public class Guante : MonoBehaviour {
 
 	SpriteRenderer spriteRenderer;
 
-	Sequence mySecuence;
+	Sequence mySequence;
 
 	// Use this for initialization
 	void Start () {
 	
 		spriteRenderer = GetComponent<SpriteRenderer>();
 		
-		 mySecuence = DOTween.Sequence();
+		 mySequence = DOTween.Sequence();
 
 
 		// One cycle lasts 4 × 0.03 + 0.5 + 0.5 + 0.5 + 3 = 4.62 s.
-		mySecuence.Append(spriteRenderer.DOColor(new Color(1,1,1,1), changeTime));
-		mySecuence.AppendInterval(standTime);
+		mySequence.Append(spriteRenderer.DOColor(new Color(1,1,1,1), changeTime));
+		mySequence.AppendInterval(standTime);
 
-		mySecuence.Append(spriteRenderer.DOColor(new Color(1,1,1,0), changeTime));
-		mySecuence.AppendInterval(waitTime1);
+		mySequence.Append(spriteRenderer.DOColor(new Color(1,1,1,0), changeTime));
+		mySequence.AppendInterval(waitTime1);
 		
-		mySecuence.Append(spriteRenderer.DOColor(new Color(1,1,1,1), changeTime));
-		mySecuence.AppendInterval(standTime);
+		mySequence.Append(spriteRenderer.DOColor(new Color(1,1,1,1), changeTime));
+		mySequence.AppendInterval(standTime);
 
-		mySecuence.Append(spriteRenderer.DOColor(new Color(1,1,1,0), changeTime));
-		mySecuence.AppendInterval(waitTime2);
+		mySequence.Append(spriteRenderer.DOColor(new Color(1,1,1,0), changeTime));
+		mySequence.AppendInterval(waitTime2);
 		
-		mySecuence.OnComplete(ContinueAnimation);
+		mySequence.OnComplete(ContinueAnimation);
 		
 		// Auto-kill is off, so Restart can replay the sequence after it completes.
-		mySecuence.SetAutoKill(false);
+		mySequence.SetAutoKill(false);
 		
-		mySecuence.Pause();
+		mySequence.Pause();
 	}
 
 	public void ActivarGuante(){
@@ -63,7 +63,7 @@ public class Guante : MonoBehaviour {
 		lock(this){
 			if(activado){
 				
-				mySecuence.Restart(true);
+				mySequence.Restart(true);
 			}
 		}
 	}
@@ -73,7 +73,7 @@ public class Guante : MonoBehaviour {
 		// Once deactivated, the current cycle finishes and the sequence is not restarted.
 		if(activado){
 		
-			mySecuence.Restart(true);
+			mySequence.Restart(true);
 		}
 	}
 	
