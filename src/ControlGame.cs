@@ -393,9 +393,9 @@ public class ControlGame : MonoBehaviour
 
         GameObject[] tempCasasArray = GameObject.FindGameObjectsWithTag("Casa");
 
-        foreach (var VARIABLE in tempCasasArray)
+        foreach (var casa in tempCasasArray)
         {
-            casas[int.Parse(VARIABLE.name)] = VARIABLE;
+            casas[int.Parse(casa.name)] = casa;
         }
 
         for (int i = 0; i < 4; i++)
@@ -421,9 +421,9 @@ public class ControlGame : MonoBehaviour
         casillasAzul = new GameObject[73];
         casillasVerde = new GameObject[73];
 
-        foreach (var VARIABLE in casillasTemporal)
+        foreach (var casilla in casillasTemporal)
         {
-            casillas[VARIABLE.GetComponent<CasillaScript>().numero] = VARIABLE;
+            casillas[casilla.GetComponent<CasillaScript>().numero] = casilla;
         }
 
         // Yellow ring: relative i is absolute i+4, from 1→5 up to 64→68, so it never wraps.
@@ -1128,12 +1128,12 @@ public class ControlGame : MonoBehaviour
     /// </summary>
     private void sacarFichaDeCasa()
     {
-        foreach (var VARIABLE in jugadores[TurnoJugador].fichasScripts)
+        foreach (var ficha in jugadores[TurnoJugador].fichasScripts)
         {
-            if (VARIABLE.DevuelveCasilla() == null)
+            if (ficha.DevuelveCasilla() == null)
             {
-                jugadores[VARIABLE.GetJugadorOriginal()].fichasEnCasa -= 1;
-                VARIABLE.NewMoverACasilla(jugadores[TurnoJugador].casillaDeSalida, 1);
+                jugadores[ficha.GetJugadorOriginal()].fichasEnCasa -= 1;
+                ficha.NewMoverACasilla(jugadores[TurnoJugador].casillaDeSalida, 1);
                 break;
             }
         }
@@ -1381,9 +1381,9 @@ public class ControlGame : MonoBehaviour
         }
        
         
-        foreach (var VARIABLE in jugadores[TurnoJugador].fichasScripts)
+        foreach (var ficha in jugadores[TurnoJugador].fichasScripts)
         {
-            VARIABLE.CalcularPosicionDeDestino(numero);
+            ficha.CalcularPosicionDeDestino(numero);
         }
     }
 
@@ -1398,9 +1398,9 @@ public class ControlGame : MonoBehaviour
             newSum = num1 + num2;
         }
 
-        foreach (var VARIABLE in jugadores[TurnoJugador].fichasScripts)
+        foreach (var ficha in jugadores[TurnoJugador].fichasScripts)
         {
-            VARIABLE.CalcularPosicionDeDestinoDosDados(num1, num2, newSum);
+            ficha.CalcularPosicionDeDestinoDosDados(num1, num2, newSum);
         }
     }
 
@@ -1410,11 +1410,11 @@ public class ControlGame : MonoBehaviour
         List<Ficha> fichasPosibles = new List<Ficha>();
         List<int> tempNumeros = new List<int>();
 
-        foreach (var VARIABLE in jugadores[TurnoJugador].fichasScripts)
+        foreach (var ficha in jugadores[TurnoJugador].fichasScripts)
         {
-            if (VARIABLE.TieneMovimiento())
+            if (ficha.TieneMovimiento())
             {
-                fichasParaActivar.Add(VARIABLE);
+                fichasParaActivar.Add(ficha);
             }
         }
 
@@ -1436,36 +1436,36 @@ public class ControlGame : MonoBehaviour
         {
             if (jugadores[TurnoJugador].ultimoNumeroSacado == 6)
             {
-                foreach (var VARIABLE in fichasParaActivar)
+                foreach (var ficha in fichasParaActivar)
                 {
-                    if (VARIABLE.DevuelveCasilla().TengoPuente())
+                    if (ficha.DevuelveCasilla().TengoPuente())
                     {
-                        fichasPosibles.Add(VARIABLE);
+                        fichasPosibles.Add(ficha);
                     }
                 }
             }
         } 
         else if (dadosDobles == true && jugadores[TurnoJugador].ultimoNumeroSacado == jugadores[TurnoJugador].ultimoNumeroSacado2)
         {
-            foreach (var VARIABLE in fichasParaActivar) //metemos dentro las posibles
+            foreach (var ficha in fichasParaActivar) //metemos dentro las posibles
             {
-                if (VARIABLE.DevuelveCasilla().TengoPuente())
+                if (ficha.DevuelveCasilla().TengoPuente())
                 {
-                    fichasPosibles.Add(VARIABLE);
+                    fichasPosibles.Add(ficha);
                 }
             }
 
             // For each bridged square, the first token found sharing it with another goes into
             // listaNegra and leaves the candidates. This way one token per square opens it now.
             // tempNumeros keeps a square from being counted twice.
-            foreach (Ficha TEMP in fichasPosibles) //espiamos
+            foreach (Ficha fichaPosible in fichasPosibles) //espiamos
             {
-                foreach (var temp3 in fichasPosibles)
+                foreach (var otraFicha in fichasPosibles)
                 {
-                    if (TEMP != temp3 && TEMP.DevuelveCasilla().numero == temp3.DevuelveCasilla().numero && tempNumeros.Contains(TEMP.DevuelveCasilla().numero) == false)
+                    if (fichaPosible != otraFicha && fichaPosible.DevuelveCasilla().numero == otraFicha.DevuelveCasilla().numero && tempNumeros.Contains(fichaPosible.DevuelveCasilla().numero) == false)
                     {
-                        listaNegra.Add(TEMP);
-                        tempNumeros.Add(TEMP.DevuelveCasilla().numero);
+                        listaNegra.Add(fichaPosible);
+                        tempNumeros.Add(fichaPosible.DevuelveCasilla().numero);
 
                         break;
                     }
@@ -1517,9 +1517,9 @@ public class ControlGame : MonoBehaviour
         // Humans get every candidate enabled to tap. The CPU picks one itself below.
         if (!CPU[TurnoJugador])
         {
-            foreach (var VARIABLE in fichasParaActivar) 
+            foreach (var ficha in fichasParaActivar) 
             {
-                VARIABLE.activarFichasParaMover();
+                ficha.activarFichasParaMover();
             }
         }
         else
@@ -1532,26 +1532,26 @@ public class ControlGame : MonoBehaviour
             {
                 bool todoCorrecto = false;
             
-                foreach (var VARIABLE in fichasParaActivar)
+                foreach (var ficha in fichasParaActivar)
                 {
-                    if (VARIABLE.HayEnemigoEnDestino() && !VARIABLE.HaySeguroEnDestino())
+                    if (ficha.HayEnemigoEnDestino() && !ficha.HaySeguroEnDestino())
                     {
-                        VARIABLE.seleccionarMovimiento(1);
-                        VARIABLE.MoverACasillaDeDestinoDosDados();
+                        ficha.seleccionarMovimiento(1);
+                        ficha.MoverACasillaDeDestinoDosDados();
                         todoCorrecto = true;
                         break;
                     }
-                    if (VARIABLE.HayEnemigoEnDestino2() && !VARIABLE.HaySeguroEnDestino2())
+                    if (ficha.HayEnemigoEnDestino2() && !ficha.HaySeguroEnDestino2())
                     {
-                        VARIABLE.seleccionarMovimiento(2);
-                        VARIABLE.MoverACasillaDeDestinoDosDados();
+                        ficha.seleccionarMovimiento(2);
+                        ficha.MoverACasillaDeDestinoDosDados();
                         todoCorrecto = true;
                         break;
                     }
-                    if (VARIABLE.HayEnemigoEnDestino3() && !VARIABLE.HaySeguroEnDestino3())
+                    if (ficha.HayEnemigoEnDestino3() && !ficha.HaySeguroEnDestino3())
                     {
-                        VARIABLE.seleccionarMovimiento(3);
-                        VARIABLE.MoverACasillaDeDestinoDosDados();
+                        ficha.seleccionarMovimiento(3);
+                        ficha.MoverACasillaDeDestinoDosDados();
                         todoCorrecto = true;
                         break;
                     }
@@ -1563,34 +1563,34 @@ public class ControlGame : MonoBehaviour
 
                 if (!todoCorrecto)
                 {
-                    foreach (var VARIABLE in fichasParaActivar)
+                    foreach (var ficha in fichasParaActivar)
                     {
                         // Relative 64 and above are the last ring square and the stretch. The move
                         // must stay under 73, so from 68 a 4 reaches 72 but a 5 does not fit. A
                         // die of 0 never qualifies.
-                        if (VARIABLE.HaySeguroEnDestino() || (VARIABLE.GetPosicionRelativa() > 63 && VARIABLE.GetPosicionRelativa() + jugadores[TurnoJugador].ultimoNumeroSacado < 73 && jugadores[TurnoJugador].ultimoNumeroSacado > 0))
+                        if (ficha.HaySeguroEnDestino() || (ficha.GetPosicionRelativa() > 63 && ficha.GetPosicionRelativa() + jugadores[TurnoJugador].ultimoNumeroSacado < 73 && jugadores[TurnoJugador].ultimoNumeroSacado > 0))
                         {
-                            VARIABLE.seleccionarMovimiento(1);
-                            VARIABLE.MoverACasillaDeDestinoDosDados();
+                            ficha.seleccionarMovimiento(1);
+                            ficha.MoverACasillaDeDestinoDosDados();
                             todoCorrecto = true;
                             break;
                         }
-                        if (VARIABLE.HaySeguroEnDestino2() || (VARIABLE.GetPosicionRelativa() > 63 && VARIABLE.GetPosicionRelativa() + jugadores[TurnoJugador].ultimoNumeroSacado2 < 73 && jugadores[TurnoJugador].ultimoNumeroSacado2 > 0))
+                        if (ficha.HaySeguroEnDestino2() || (ficha.GetPosicionRelativa() > 63 && ficha.GetPosicionRelativa() + jugadores[TurnoJugador].ultimoNumeroSacado2 < 73 && jugadores[TurnoJugador].ultimoNumeroSacado2 > 0))
                         {
                             if (!todoCorrecto)
                             {
-                                VARIABLE.seleccionarMovimiento(2);
-                                VARIABLE.MoverACasillaDeDestinoDosDados();
+                                ficha.seleccionarMovimiento(2);
+                                ficha.MoverACasillaDeDestinoDosDados();
                                 todoCorrecto = true;
                                 break;
                             }
                         }
-                        if (VARIABLE.HaySeguroEnDestino3() || (VARIABLE.GetPosicionRelativa() > 63 && VARIABLE.GetPosicionRelativa() + jugadores[TurnoJugador].ultimoNumeroSacado2 + jugadores[TurnoJugador].ultimoNumeroSacado < 73 && jugadores[TurnoJugador].ultimoNumeroSacado2 > 0 && jugadores[TurnoJugador].ultimoNumeroSacado > 0))
+                        if (ficha.HaySeguroEnDestino3() || (ficha.GetPosicionRelativa() > 63 && ficha.GetPosicionRelativa() + jugadores[TurnoJugador].ultimoNumeroSacado2 + jugadores[TurnoJugador].ultimoNumeroSacado < 73 && jugadores[TurnoJugador].ultimoNumeroSacado2 > 0 && jugadores[TurnoJugador].ultimoNumeroSacado > 0))
                         {
                             if (!todoCorrecto)
                             {
-                                VARIABLE.seleccionarMovimiento(3);
-                                VARIABLE.MoverACasillaDeDestinoDosDados();
+                                ficha.seleccionarMovimiento(3);
+                                ficha.MoverACasillaDeDestinoDosDados();
                                 todoCorrecto = true;
                                 break;
                             }
@@ -1604,11 +1604,11 @@ public class ControlGame : MonoBehaviour
 
                 if (!todoCorrecto)
                 {
-                    foreach (var VARIABLE in fichasParaActivar)
+                    foreach (var ficha in fichasParaActivar)
                     {
-                        if (!VARIABLE.EstoyEnSeguro())
+                        if (!ficha.EstoyEnSeguro())
                         {
-                            VARIABLE.MoverACasillaDeDestinoDosDados();
+                            ficha.MoverACasillaDeDestinoDosDados();
                             todoCorrecto = true;
                             break;
                         }
@@ -1627,11 +1627,11 @@ public class ControlGame : MonoBehaviour
                 // one token moves per call.
                 bool todoCorrecto = false; // es per veure si no s'ha movi i ens esta consumint coroutines de mes
 
-                foreach (var VARIABLE in fichasParaActivar)
+                foreach (var ficha in fichasParaActivar)
                 {
-                    if (VARIABLE.HayEnemigoEnDestino() && !VARIABLE.HaySeguroEnDestino())
+                    if (ficha.HayEnemigoEnDestino() && !ficha.HaySeguroEnDestino())
                     {
-                        VARIABLE.MoverACasillaDeDestino();
+                        ficha.MoverACasillaDeDestino();
                         todoCorrecto = true;
                         break;
                     }
@@ -1643,11 +1643,11 @@ public class ControlGame : MonoBehaviour
 
                 if (!todoCorrecto)
                 {
-                    foreach (var VARIABLE in fichasParaActivar)
+                    foreach (var ficha in fichasParaActivar)
                     {
-                        if (VARIABLE.HaySeguroEnDestino() || VARIABLE.GetPosicionRelativa() > 63)
+                        if (ficha.HaySeguroEnDestino() || ficha.GetPosicionRelativa() > 63)
                         {
-                            VARIABLE.MoverACasillaDeDestino();
+                            ficha.MoverACasillaDeDestino();
                             todoCorrecto = true;
                             break;
                         }
@@ -1660,11 +1660,11 @@ public class ControlGame : MonoBehaviour
 
                 if (!todoCorrecto)
                 {
-                    foreach (var VARIABLE in fichasParaActivar)
+                    foreach (var ficha in fichasParaActivar)
                     {
-                        if (!VARIABLE.EstoyEnSeguro())
+                        if (!ficha.EstoyEnSeguro())
                         {
-                            VARIABLE.MoverACasillaDeDestino();
+                            ficha.MoverACasillaDeDestino();
                             todoCorrecto = true;
                             break;
                         }
@@ -1759,22 +1759,22 @@ public class ControlGame : MonoBehaviour
                 int[] NumeroJugador = EasySave.loadIntArray("NumeroJugador");
 
                 int temp = 0;
-                int jugadors = 0;
+                int indiceFicha = 0;
 
-                // Walks the 16 saved slots in fichasScripts order. jugadors advances every four
-                // slots, so it is the token index i/4 (slot 9 → token 2), while the owner comes
-                // from NumeroJugador. A stored 0 means the token was at home, so it is left there.
+                // Walks the 16 saved slots in fichasScripts order. indiceFicha advances every
+                // four slots, so it is i/4 (slot 9 → token 2), while the owner comes from
+                // NumeroJugador. A stored 0 means the token was at home, so it is left there.
                 for (int i = 0; i < 16; i++)
                 {
                     if (temp >= 4)
                     {
-                        jugadors++;
+                        indiceFicha++;
                         temp = 0;
                     }
 
                     if (posicionesFichas[i] != 0)
                     {
-                        MoverCasillaGuardada(posicionesFichas[i], NumeroJugador[i], jugadors);
+                        MoverCasillaGuardada(posicionesFichas[i], NumeroJugador[i], indiceFicha);
                         yield return new WaitForSeconds(0.3f);
                     }
 
@@ -1884,9 +1884,9 @@ public class ControlGame : MonoBehaviour
 
         for (int i = 0; i < 4; i++)
         {
-            foreach (var VARIABLE in jugadores[i].fichasScripts)
+            foreach (var ficha in jugadores[i].fichasScripts)
             {
-                if (VARIABLE.GetMovimientoHecho())
+                if (ficha.GetMovimientoHecho())
                 {
                     fichasListas++;
                 }
@@ -2453,9 +2453,9 @@ public class ControlGame : MonoBehaviour
     {
         for (int i = 0; i < 4; i++)
         {
-            foreach (var VARIABLE in jugadores[i].fichasScripts)
+            foreach (var ficha in jugadores[i].fichasScripts)
             {
-                VARIABLE.SetMovimientoHecho(true);
+                ficha.SetMovimientoHecho(true);
             }
         }
     }
@@ -2513,9 +2513,9 @@ public class ControlGame : MonoBehaviour
     {
         for (int i = 0; i < 4; i++)
         {
-            foreach (var VARIABLE in jugadores[i].fichasScripts)
+            foreach (var ficha in jugadores[i].fichasScripts)
             {
-                VARIABLE.DesactivarCollider();
+                ficha.DesactivarCollider();
             }
         }
     }
@@ -2659,9 +2659,9 @@ public class ControlGame : MonoBehaviour
 
         int numeroFichasEnMeta = 0;
 
-        foreach (var VARIABLE in jugadores[TurnoJugador].fichasScripts)
+        foreach (var ficha in jugadores[TurnoJugador].fichasScripts)
         {
-            if (VARIABLE.DevuelveCasilla() !=null && VARIABLE.DevuelveCasilla().meta)
+            if (ficha.DevuelveCasilla() !=null && ficha.DevuelveCasilla().meta)
             {
                 numeroFichasEnMeta++;
             }
